@@ -342,7 +342,7 @@ public class GameManager : MonoBehaviour {
         if (LevelSelectionDemo.instance.CurrentLevel == 15 || LevelSelectionDemo.instance.CurrentLevel == 30) {
             PlayerPrefs.SetInt ("isLevelSelection", 1);
             LoadLevelAsync ("MainMenu");
-            FindObjectOfType<LevelSelectionDemo> ().enabled = true;
+            LevelSelectionDemo.instance.enabled = true;
 
 
         } else {
@@ -394,8 +394,7 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Every panel whose flag is false is hidden, so each call shows at most one of these panels;
-    /// the watch-video flag is accepted but no panel is set from it.
+    /// Every panel whose flag is false is hidden, so each call shows at most one of these panels.
     /// </summary>
     void SetActivePanel (
         bool isgamply = false,
@@ -421,6 +420,7 @@ public class GameManager : MonoBehaviour {
         levelCompletePanel.SetActive (islevelcomplete);
         levelFailedPanel.SetActive (islevelfailed);
         loadingPanel.SetActive (isloading);
+        WatchVideoPanel.SetActive (iswatchvideo);
     }
 
     void TimeScale (float value) {

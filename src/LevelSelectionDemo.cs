@@ -43,9 +43,9 @@ public class LevelSelectionDemo : MonoBehaviour
             winterLock.SetActive(false);
             WinterMode.GetComponentInChildren<Button>().interactable =true;
         }
-        // Having 14 stored as the highest first-mode level, meaning all 15 levels are done,
+        // Having 14 or more stored as the highest first-mode level (finishing level 15 stores 15)
         // unlocks winter mode.
-        if(PlayerPrefs.GetInt ("levels")==14)
+        if(PlayerPrefs.GetInt ("levels")>=14)
         {
             winterLock.SetActive(false);
             WinterMode.GetComponentInChildren<Button>().interactable =true;

@@ -84,10 +84,7 @@ namespace UnityEngine
         public static void Reset()
         {
             scenes.Clear();
-            objects = new List<GameObject>();
-            invokes.Clear();
-            destroys.Clear();
-            endOfFrame.Clear();
+            DropScene();
             loadedLevel = pendingLevel = -1;
             Time.time = Time.deltaTime = 0f;
             Time.timeScale = 1f;
@@ -107,15 +104,21 @@ namespace UnityEngine
         {
             pendingLevel = -1;
             foreach (var go in objects) Mark(go);
-            invokes.Clear();
-            destroys.Clear();
-            endOfFrame.Clear();
-            objects = new List<GameObject>();
+            DropScene();
             loadedLevel = index;
             loading = true;
             scenes[index].build();
             loading = false;
             foreach (var go in objects.ToList()) Wake(go);
+        }
+
+        // Forgets the loaded scene's objects with their pending Invokes, destroys and coroutines.
+        static void DropScene()
+        {
+            objects = new List<GameObject>();
+            invokes.Clear();
+            destroys.Clear();
+            endOfFrame.Clear();
         }
 
         /// <summary>Takes an object and its children out of the scene, as a prefab that only Instantiate copies.</summary>

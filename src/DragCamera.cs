@@ -9,7 +9,7 @@ public class DragCamera : MonoBehaviour
 		// The lookup waits for the end of the first frame.
 		yield return new WaitForEndOfFrame ();
 		
-		if (!cm) {
+		if (!cm && GameObject.Find ("Camera-4-Orbit")) {
 			cm = GameObject.Find ("Camera-4-Orbit").GetComponent<CameraMove> () ; 
 		}
 		if (!cm) {

@@ -433,7 +433,7 @@ public class GameManager : MonoBehaviour {
     }
 
     public void ChangeMusic () {
-        bool x = false;
+        bool advanced = false;
         if (!PlayerPrefs.HasKey ("Index"))
             PlayerPrefs.SetInt ("Index", 0);
 
@@ -441,16 +441,16 @@ public class GameManager : MonoBehaviour {
         // scene loads cycle through the tracks: with three clips an index of 2 becomes 0.
         for (int i = 0; i < MusicGroup.Length; i++) {
 
-            // x stops the loop after one advance so the updated index is not matched again later
-            // in the same loop.
-            if (PlayerPrefs.GetInt ("Index") == i && x == false) {
+            // advanced stops the loop after one advance so the updated index is not matched again
+            // later in the same loop.
+            if (PlayerPrefs.GetInt ("Index") == i && advanced == false) {
                 PlayerPrefs.SetInt ("Index", PlayerPrefs.GetInt ("Index") + 1);
                 if (PlayerPrefs.GetInt ("Index") == MusicGroup.Length) {
                     PlayerPrefs.SetInt ("Index", 0);
                 }
                 PlayAudio.clip = MusicGroup [PlayerPrefs.GetInt ("Index")];
                 PlayAudio.Play ();
-                x = true;
+                advanced = true;
             }
 
         }
